@@ -131,15 +131,15 @@ public class CheckDailyBonuns : MonoBehaviour
 
 
 
-		int totalcoins=PlayerPrefs.GetInt("TotalCoins",0);
+		int totalcoins=PlayerPrefs.GetInt("Cash",0);
 
 		print("cash before addition is : "+totalcoins);
 
 		totalcoins+=reward;
 
-		PlayerPrefs.SetInt("TotalCoins",totalcoins);
+		PlayerPrefs.SetInt("Cash",totalcoins);
 
-		totalcoins=PlayerPrefs.GetInt("TotalCoins",0);
+		totalcoins=PlayerPrefs.GetInt("Cash",0);
 
 		print("current after addition is : "+totalcoins);
 

@@ -186,9 +186,8 @@ public class CoinsOffersPanel : MonoBehaviour {
 	public void checkTimeStatus(){
 		checkDay();
 
-		// Hours is the 0 to 23 component, not TotalHours. With 2h05m elapsed, it is 2 and the pack
-		// unlocks.
-		if (Difference.Hours > 1 ) {
+		// The pack unlocks once more than an hour has passed since the claim, however many days.
+		if (Difference.TotalHours > 1 ) {
 
 			ref_timeRemaining.text = "50 Coins";
 			interactTrue ();
@@ -233,8 +232,7 @@ public class CoinsOffersPanel : MonoBehaviour {
 	}
 
 	public void showTapJOY(){
-		
-
+		IntegrationManager.Instance.ShowVideoAds("Tapjoy");
 	}
 
 	private bool isAddAvailable(){

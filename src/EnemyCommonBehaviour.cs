@@ -305,7 +305,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
         Idle_Walk,
         Alert,
         Idle,
-
+        Back,
     }
     public enum State
     {
