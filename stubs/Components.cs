@@ -42,7 +42,6 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = true; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void Rebind() { parameters.Clear(); }
     }
 
@@ -81,10 +80,7 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public class Collider : Behaviour
-    {
-        public bool isTrigger;
-    }
+    public class Collider : Behaviour { }
     public class BoxCollider : Collider { }
     public class SphereCollider : Collider { }
 
@@ -122,7 +118,6 @@ namespace UnityEngine
     {
         internal string scene;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 
     public static class Application
@@ -141,7 +136,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static void DeleteAll() { values.Clear(); }
     }

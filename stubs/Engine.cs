@@ -87,7 +87,6 @@ namespace UnityEngine
             {
                 if (op.progress >= 0.9f)
                 {
-                    op.isDone = true;
                     Application.loadedLevelName = op.scene;
                     loads.Remove(op);
                 }

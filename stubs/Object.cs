@@ -121,7 +121,6 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
     }
 
     public class Transform : Component
@@ -131,7 +130,7 @@ namespace UnityEngine
         Transform up;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get { return up; } set { SetParent(value); } }
+        public Transform parent { get { return up; } }
         public Transform root { get { return up is null ? this : up.root; } }
         public Vector3 localPosition { get { return local; } set { local = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
