@@ -12,8 +12,8 @@ public class Indicator : MonoBehaviour {
 		GameObject player = GameObject.Find ("Player");
 		float nearest = float.MaxValue;
 		foreach (GameObject enemy in Enemies) {
-			if (enemy != null && Vector3.Distance (player.transform.position, enemy.transform.position) < nearest) {
-				nearest = Vector3.Distance (player.transform.position, enemy.transform.position);
+			if (enemy != null) {
+				nearest = Mathf.Min (nearest, Vector3.Distance (player.transform.position, enemy.transform.position));
 			}
 		}
 		return nearest == float.MaxValue ? 0 : nearest;
