@@ -186,17 +186,17 @@ public class CoinsOffersPanel : MonoBehaviour {
 	public void checkTimeStatus(){
 		checkDay();
 
-		// The pack unlocks once more than an hour has passed since the claim, however many days.
-		if (Difference.TotalHours > 1 ) {
+		// The pack unlocks once two hours have passed since the claim, however many days.
+		if (Difference.TotalHours >= 2 ) {
 
 			ref_timeRemaining.text = "50 Coins";
 			interactTrue ();
 
 		} else {
-			// Counts down within the hour: 12m30s elapsed shows 47m:29s.
-			ref_timeRemaining.text = "Collect in \n"+ (59 - Difference.Minutes) +"m:"+(59-Difference.Seconds) +"s";
+			// Counts down the two hours: 12m30s elapsed shows 107m:29s.
+			ref_timeRemaining.text = "Collect in \n"+ (119 - (int)Difference.TotalMinutes) +"m:"+(59-Difference.Seconds) +"s";
 			if (ref_MiniPanel.GetComponent<MiniPanel>() != null) {
-				ref_MiniPanel.GetComponent<MiniPanel>().ref_message.text= "Come back in "+ (59 - Difference.Minutes) +"m:"+(59-Difference.Seconds) +"s\nOR Watch Video to earn coins" ;
+				ref_MiniPanel.GetComponent<MiniPanel>().ref_message.text= "Come back in "+ (119 - (int)Difference.TotalMinutes) +"m:"+(59-Difference.Seconds) +"s\nOR Watch Video to earn coins" ;
 			}
 			int count = 23 - Difference.Hours;
 

@@ -22,6 +22,7 @@ public class Detection : MonoBehaviour {
             switch (collision.gameObject.name)
             {
                 case "mixamorig:RightHand":
+                case "mixamorig:LeftHand":
                     Game_Controller.Instance.Damage(1.5f);
                     break;
                 case "Bar":

@@ -141,8 +141,11 @@ public class EnemyCommonBehaviour : MonoBehaviour
             EnemyNav.SetDestination(Player.transform.position);
         }
         Enemy_CurrentState = Enemy_Behavior.Alert;
-        Enemy_E.GetComponent<Enemy_Eyes>().enabled =false;
-        Enemy_E.SetActive(false);
+        if (Enemy_E != null)
+        {
+            Enemy_E.GetComponent<Enemy_Eyes>().enabled =false;
+            Enemy_E.SetActive(false);
+        }
         // Alert_Chk limits the alert sound to the first alert only.
         if(Alert_Chk==false)
         {
@@ -173,8 +176,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
         {
             return;
         }
-        // Health is checked before this call's damage is subtracted. The hit that takes health to
-        // 0 or below only plays "Hit", and the next call runs the death.
+        // The hit that takes health to 0 or below runs the death.
+        EnemyHealth -= D;
         if (EnemyHealth<=0)
         {
             // This also ends the endless Attack/Stop_Attack cycle, which nothing else stops.
@@ -196,7 +199,6 @@ public class EnemyCommonBehaviour : MonoBehaviour
         else
         {
             Enemy_Anim.SetTrigger("Hit");
-            EnemyHealth -= D;
             // Health is shown against a scale of 100, so 45 fills the bar to 0.45.
             float val = Mathf.Clamp(EnemyHealth / 100,0,1);            
             GetComponent<EnemyLocator>().updateBarValue(val);
@@ -285,6 +287,10 @@ public class EnemyCommonBehaviour : MonoBehaviour
     }
     public void Hit()
     {
+        if (isDead)
+        {
+            return;
+        }
         Play_Sound(EnemySounds[Random.Range(0, 3)]);
         BloodEffect.GetComponent<ParticleSystem>().Play();
         // Hit cancels any pending AttackNow or pause and restarts the cycle at the attack phase.

@@ -27,7 +27,11 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
             Enemy_CurrentState = Enemy_Behavior.Idle_Walk;
         }
         else
+        {
             EnemyNav.speed = 0f;
+            // Attacking, the enum's default, would read as an alerted guard.
+            Enemy_CurrentState = Enemy_Behavior.Idle;
+        }
         EnemyHealth = 100f;
         Col_Check = true;
         switch (EnemyType)
@@ -70,13 +74,14 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
     {
         if (Player.gameObject != null)
         {
-            if (!First_Enemy && Enemy_CurrentState != Enemy_Behavior.Alert && Enemy_CurrentState != Enemy_Behavior.Running && Enemy_CurrentState != Enemy_Behavior.Back)
+            if (!First_Enemy && Enemy_CurrentState != Enemy_Behavior.Alert && Enemy_CurrentState != Enemy_Behavior.Running && Enemy_CurrentState != Enemy_Behavior.Back && Enemy_CurrentState != Enemy_Behavior.Attacking)
             {
                 // Within 3.5 m the enemy notices the player regardless of noise.
                 if (Vector3.Distance(gameObject.transform.position, Player.transform.position) < 3.5f)
                 {
-                    StopAllCoroutines();
                     Alert();
+                    // Stopping after Alert also cancels its delayed AttackNow, so one attack cycle runs.
+                    StopAllCoroutines();
                     EnemyAttack();
                     EnemyCurrentState_Var = 0f;
                     Enemy_CurrentState = Enemy_Behavior.Alert;
@@ -84,8 +89,8 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                 if (Enemy_E == null)
                     if (Vector3.Distance(gameObject.transform.position, Player.transform.position) < 2.5f && Player.GetComponent<Player_Controller>().val > 0.15f)
                     {
-                        StopAllCoroutines();
                         Alert();
+                        StopAllCoroutines();
                         EnemyAttack();
                         EnemyCurrentState_Var = 0f;
                         Enemy_CurrentState = Enemy_Behavior.Alert;
@@ -115,10 +120,10 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
             }
             if (EnemyNav.isActiveAndEnabled)
             {
-                if (Enemy_CurrentState == Enemy_Behavior.Alert || Enemy_CurrentState == Enemy_Behavior.Running || Enemy_CurrentState == Enemy_Behavior.Back)
+                if (Enemy_CurrentState == Enemy_Behavior.Alert || Enemy_CurrentState == Enemy_Behavior.Running || Enemy_CurrentState == Enemy_Behavior.Back || Enemy_CurrentState == Enemy_Behavior.Attacking)
                 {
                     EnemyNav.SetDestination(Player.transform.position);
-					gameObject.transform.LookAt (Player.transform.position);
+					gameObject.transform.LookAt (new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z));
                     Vector3 targetPostition = new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z)- this.transform.position;
 					// Zeroing the height keeps the turn horizontal, so the enemy never tilts
 					// toward a player standing higher or lower.
@@ -226,10 +231,10 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                 {
                     Enemy_Heatlh(UnityEngine.Random.Range(5, 8));
                 }
-                Hit();
-                // Stop pending coroutines before starting Return_Collision; the reverse order
-                // would cancel the recovery and leave the enemy frozen at speed 0.
+                // Stop pending coroutines before Hit restarts the attack and before Return_Collision
+                // starts; otherwise the attack or the recovery would be cancelled.
                 StopAllCoroutines();
+                Hit();
                 // Stagger: the agent stands still for 0.5 s, then Return_Collision restores chase
                 // speed 3 and sets Col_Check back to true.
                 EnemyNav.speed = 0;

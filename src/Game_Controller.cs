@@ -310,7 +310,7 @@ public class Game_Controller : MonoBehaviour
         }
         else
         {
-            // Time_Chk keeps the timeout game over from starting every frame.
+            // Time_Chk keeps the timeout game over from starting every frame; Continue clears it.
             if (!Time_Chk)
             {
                 ActionOfTheGame.GetComponent<ActionCameraOnEnd>()._startAction("GameOver");
@@ -342,8 +342,8 @@ public class Game_Controller : MonoBehaviour
         {
             return;
         }
-        // Death happens on the first hit taken while already at or below 0. With 10 health, a 20
-        // hit leaves -10 and the bar unchanged. Only the next hit kills.
+        // The hit that takes health to 0 or below kills: with 10 health, a 20 hit is fatal.
+        HealthValue -= D;
         if (HealthValue <= 0)
         {
             // This also cancels pending Destroy_E and Stop_CashMsg coroutines on this component.
@@ -361,7 +361,6 @@ public class Game_Controller : MonoBehaviour
         else
         {
             isHitted = true;
-            HealthValue -= D;
             DamageEffect.alpha = 1;
         }
         if (HealthValue > 0)
@@ -558,6 +557,7 @@ public class Game_Controller : MonoBehaviour
         {
             TotalTime = 100f;
         }
+        Time_Chk = false;
         if (Constants.isSoundOn())
         {
             this.gameObject.GetComponent<AudioSource>().enabled = false;

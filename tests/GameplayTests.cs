@@ -96,6 +96,10 @@ public class GameplayTests
         Engine.Run(24f);
         Assert.True(gc.ActionOfTheGame.GetComponent<ActionCameraOnEnd>().ActionCamera.activeSelf);
         Assert.True(gc.Lvl_Failed.activeSelf);
+
+        gc.Continue();
+        Engine.Run(103.1f);
+        Assert.True(gc.Lvl_Failed.activeSelf);
     }
 
     [Fact]
@@ -120,7 +124,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void A_spawned_guard_sees_nothing_but_a_placed_guards_eyes_alert_it()
+    public void A_spawned_guard_sees_nothing_a_placed_guards_eyes_alert_it_and_an_eyeless_one_notices_the_player_near()
     {
         Assert.False(Engine.Trigger(Guard(0).Enemy_E, scene.Player));
         Enemy_Behaviour placed = UnityEngine.Object.Instantiate(gc.Enemy, new Vector3(50, 0, 0), Quaternion.identity).GetComponent<Enemy_Behaviour>();
@@ -128,6 +132,21 @@ public class GameplayTests
         Assert.True(Engine.Trigger(placed.Enemy_E, scene.Player));
         Assert.Equal(EnemyCommonBehaviour.Enemy_Behavior.Alert, placed.Enemy_CurrentState);
         Assert.False(placed.Enemy_E.activeSelf);
+
+        Enemy_Behaviour eyeless = UnityEngine.Object.Instantiate(gc.Enemy, new Vector3(2, 0, 0), Quaternion.identity).GetComponent<Enemy_Behaviour>();
+        eyeless.Enemy_E = null;
+        Engine.Frame();
+        Assert.True(eyeless.Alert_Chk);
+    }
+
+    [Fact]
+    public void A_guard_that_shot_from_range_chases_again_when_the_player_moves_away()
+    {
+        Enemy_Behaviour pistol = Guard(2);
+        pistol.Alert();
+        Assert.True(Host.Until(() => pistol.Enemy_CurrentState == EnemyCommonBehaviour.Enemy_Behavior.Attacking, 4f));
+        scene.Player.transform.position = new Vector3(0, 0, -10);
+        Assert.True(Host.Until(() => Vector3.Distance(pistol.transform.position, scene.Player.transform.position) < 4.5f, 6f));
     }
 
     [Fact]
@@ -153,7 +172,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Strikes_hurt_the_player_who_dies_on_a_hit_taken_at_zero()
+    public void Strikes_hurt_the_player_who_dies_on_the_hit_that_takes_health_to_zero()
     {
         Enemy_Behaviour unarmed = Guard(0);
         unarmed.Weapon_Active();
@@ -171,16 +190,15 @@ public class GameplayTests
         Assert.Equal(0f, gc.DamageEffect.alpha);
 
         gc.Damage(100);
-        Assert.DoesNotContain(Host.Played(gc), c => gc.PlayerDeathSounds.Contains(c));
-        gc.Damage(1);
         Assert.Contains(Host.Played(gc), c => gc.PlayerDeathSounds.Contains(c));
+        Assert.Equal("0%", gc.GameUI_Texts[2].text);
         Assert.True(scene.Player.GetComponent<Animator>().GetBool("Dead"));
         Engine.Run(2.1f);
         Assert.True(gc.Lvl_Failed.activeSelf);
     }
 
     [Fact]
-    public void Player_hits_stagger_and_hurt_guards_who_die_on_a_hit_taken_at_zero()
+    public void Player_hits_stagger_and_hurt_guards_who_die_on_the_hit_that_takes_health_to_zero()
     {
         Enemy_Behaviour knife = Guard(1);
         GameObject shot = new GameObject("PBullet") { tag = "Finish" };
@@ -193,6 +211,8 @@ public class GameplayTests
         Assert.Equal(0f, knife.EnemyNav.speed);
         Engine.Run(0.6f);
         Assert.Equal(3f, knife.EnemyNav.speed);
+        Engine.Run(0.5f);
+        Assert.False(knife.Enemy_Anim.GetBool("BatAttack"));
 
         float before = knife.EnemyHealth;
         Engine.Contact(scene.Weapon, knife.gameObject);
@@ -200,8 +220,6 @@ public class GameplayTests
         Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
         Assert.Contains(Host.Played(scene.Player.transform), c => scene.Weapon.GetComponent<DamageEffectManager>().HitSounds.Contains(c));
         while (knife.EnemyHealth > 0) Engine.Contact(scene.Weapon, knife.gameObject);
-        Assert.False(knife.Enemy_Anim.GetBool("Death"));
-        Engine.Contact(scene.Weapon, knife.gameObject);
         Assert.True(knife.Enemy_Anim.GetBool("Death"));
         Assert.False(knife.Knife_Bat.activeSelf);
         Assert.Contains(Host.Played(knife), c => c == knife.EnemySounds[8] || c == knife.EnemySounds[9]);

@@ -49,7 +49,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Basic_pack_pays_50_then_counts_down_and_opens_again_after_the_hour()
+    public void Basic_pack_pays_50_then_counts_down_and_opens_again_after_two_hours()
     {
         CoinsOffersPanel coins = menu.CoinsOffers;
         Engine.Run(0.1f);
@@ -60,14 +60,17 @@ public class MenuTests
         Assert.Equal("You have been awarded with 50 coins.", coins.ref_congratesPanel.GetComponent<CongratsPanel>().ref_message.text);
         coins.disableCongratsPanel();
         Engine.Run(0.1f);
-        Assert.StartsWith("Collect in \n59m:", coins.ref_timeRemaining.text);
+        Assert.StartsWith("Collect in \n119m:", coins.ref_timeRemaining.text);
 
         coins.BtnClicked(0);
         Engine.Run(0.2f);
         Assert.Equal(50, Cash);
         Assert.True(coins.ref_MiniPanel.activeSelf);
-        Assert.StartsWith("Come back in 59m:", coins.ref_MiniPanel.GetComponent<MiniPanel>().ref_message.text);
+        Assert.StartsWith("Come back in 119m:", coins.ref_MiniPanel.GetComponent<MiniPanel>().ref_message.text);
 
+        PlayerPrefs.SetString("NowDate", DateTime.Now.AddMinutes(-90).ToBinary().ToString());
+        Engine.Run(0.1f);
+        Assert.StartsWith("Collect in \n29m:", coins.ref_timeRemaining.text);
         PlayerPrefs.SetString("NowDate", DateTime.Now.AddHours(-25).ToBinary().ToString());
         Engine.Run(0.1f);
         Assert.Equal("50 Coins", coins.ref_timeRemaining.text);
