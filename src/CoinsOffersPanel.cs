@@ -198,7 +198,6 @@ public class CoinsOffersPanel : MonoBehaviour {
 			if (ref_MiniPanel.GetComponent<MiniPanel>() != null) {
 				ref_MiniPanel.GetComponent<MiniPanel>().ref_message.text= "Come back in "+ (119 - (int)Difference.TotalMinutes) +"m:"+(59-Difference.Seconds) +"s\nOR Watch Video to earn coins" ;
 			}
-			int count = 23 - Difference.Hours;
 
 			interactFalse ();
 		}
@@ -225,8 +224,7 @@ public class CoinsOffersPanel : MonoBehaviour {
 			currentDate = System.DateTime.Now;
 
 			// Convert.ToInt64 throws FormatException if "NowDate" is not a number.
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("NowDate"));
-			DateTime oldDate = DateTime.FromBinary(temp);
+			DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("NowDate")));
 			Difference = currentDate.Subtract(oldDate);
 		}
 	}

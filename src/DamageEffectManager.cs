@@ -30,7 +30,7 @@ public class DamageEffectManager : MonoBehaviour {
 			{
 
 				Other.gameObject.GetComponent<Enemy_Behaviour>().Enemy_Heatlh( damageValue );
-				GameObject g = Instantiate(Effect, contact.point, Quaternion.identity) as GameObject;
+				GameObject g = Instantiate(Effect, contact.point, Quaternion.identity);
 				// The integer Random.Range excludes its maximum, so any clip index from zero to
 				// Length minus one can be chosen.
 				aSource.PlayOneShot( HitSounds[Random.Range(0,HitSounds.Length)]  );

@@ -245,15 +245,15 @@ public class EnemyCommonBehaviour : MonoBehaviour
                 PistolMuzzle.SetActive(true);
                 PistolMuzzle.GetComponent<ParticleSystem>().Play();
                 // The bullet takes the enemy's rotation, not the muzzle's.
-                B = Instantiate(Bullet, PistolMuzzle.transform.position, gameObject.transform.rotation) as GameObject;
+                B = Instantiate(Bullet, PistolMuzzle.transform.position, gameObject.transform.rotation);
                 B.GetComponent<Bullet_Move>().BT = Bullet_Move.BulletType.PistolBullet;
-                B.gameObject.name = "EnemyBullet";
+                B.name = "EnemyBullet";
                 break;
             case State.Rifle:
                  Muzzles[Weapon_No].SetActive(true);
                  Muzzles[Weapon_No].GetComponent<ParticleSystem>().Play();
-                 B = Instantiate(Bullet, Muzzles[Weapon_No].transform.position, gameObject.transform.rotation) as GameObject;
-                 B.gameObject.name = "EnemyBullet"; 
+                 B = Instantiate(Bullet, Muzzles[Weapon_No].transform.position, gameObject.transform.rotation);
+                 B.name = "EnemyBullet"; 
                  switch(Weapon_No)
                  {
                     case 0:

@@ -223,7 +223,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                     // Random.Range with int arguments excludes the upper bound, so a bullet deals
                     // 5 to 9 damage and any other "Finish" hit deals 5 to 7.
                     Enemy_Heatlh(UnityEngine.Random.Range(5, 10));
-                    GameObject Blt = Instantiate(BulletHit, contact.point, Quaternion.identity) as GameObject;
+                    GameObject Blt = Instantiate(BulletHit, contact.point, Quaternion.identity);
                     Destroy(Blt, 1);
                     Destroy(collision.gameObject);
                 }
@@ -271,7 +271,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
         else
         {
             Des_No = 0;
-            EnemyNav.SetDestination(Enemy_Destinations[0].transform.transform.position);
+            EnemyNav.SetDestination(Enemy_Destinations[0].transform.position);
         }
         Enemy_CurrentState = Enemy_Behavior.Idle_Walk;
     }

@@ -76,7 +76,6 @@ public class Game_Controller : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        bool Check = true;
         if (Instance == null)
         {
             Instance = this;
@@ -101,7 +100,7 @@ public class Game_Controller : MonoBehaviour
 
         for (int i = 0; i <= Levels[LevelNo].EnemyPostions.Length - 1; i++)
         {
-            GameObject Enemy_Instance = Instantiate(Enemy, Levels[LevelNo].EnemyPostions[i].transform.position, Quaternion.identity) as GameObject;
+            GameObject Enemy_Instance = Instantiate(Enemy, Levels[LevelNo].EnemyPostions[i].transform.position, Quaternion.identity);
 
             Enemy_Instance.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(false);
             switch (Levels[LevelNo].E_Pos[i].AttackType)
@@ -126,7 +125,7 @@ public class Game_Controller : MonoBehaviour
             }
             else
             {
-                if (Levels[LevelNo].E_Pos[i].Walk == Check)
+                if (Levels[LevelNo].E_Pos[i].Walk)
                 {
                     Enemy_Instance.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Walk2D;
                     // The destination array is new per enemy, but it holds the same GameObjects as
@@ -179,7 +178,7 @@ public class Game_Controller : MonoBehaviour
             {
                 case ("Punch"):
                     {
-                        GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                         Cash.transform.position += new Vector3(0, 1, 0);
                     }
                     break;
@@ -187,12 +186,12 @@ public class Game_Controller : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("Weapon") >= 1)
                         {
-                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                             Cash.transform.position += new Vector3(0, 1, 0);
                         }
                         else
                         {
-                            GameObject S_Bat = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity) as GameObject;
+                            GameObject S_Bat = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
                             S_Bat.transform.position += new Vector3(0, 1, 0);
                         }
                     }
@@ -201,12 +200,12 @@ public class Game_Controller : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("Weapon") >= 2)
                         {
-                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                             Cash.transform.position += new Vector3(0, 1, 0);
                         }
                         else
                         {
-                            GameObject S_Pistol = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0, 0, 90)) as GameObject;
+                            GameObject S_Pistol = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0, 0, 90));
                             S_Pistol.transform.position += new Vector3(0, 1, 0);
                         }
                     }
@@ -215,12 +214,12 @@ public class Game_Controller : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("Weapon") >= 3)
                         {
-                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                            GameObject Cash = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                             Cash.transform.position += new Vector3(0, 1, 0);
                         }
                         else
                         {
-                            GameObject S_Rifle = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity) as GameObject;
+                            GameObject S_Rifle = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
                             S_Rifle.transform.position += new Vector3(0, 1, 0);
                         }
                     }
@@ -229,7 +228,7 @@ public class Game_Controller : MonoBehaviour
         }
         else
         {
-            GameObject Cash = Instantiate(Drop_Objs[3], E.transform.position, Quaternion.identity) as GameObject;
+            GameObject Cash = Instantiate(Drop_Objs[3], E.transform.position, Quaternion.identity);
             Cash.transform.position += new Vector3(0, 1, 0);
             ++EnemyKilled;
             Destroy(E, 2f);
@@ -450,10 +449,8 @@ public class Game_Controller : MonoBehaviour
 
         IntegrationManager.Instance.LogEvent("Level " + (LevelNo + 1).ToString() + " Failed");
         Msg_Txt.text = string.Empty;
-        int c = PlayerPrefs.GetInt("Cash");
-        Cash_Txt.text = c.ToString();
-        float x = PlayerPrefs.GetFloat("Xp");
-        Xp_Img.fillAmount = x;
+        Cash_Txt.text = PlayerPrefs.GetInt("Cash").ToString();
+        Xp_Img.fillAmount = PlayerPrefs.GetFloat("Xp");
 
         // Offers the video continue only when a rewarded ad is ready; otherwise it offers the cash
         // continue.
