@@ -123,11 +123,11 @@ public class CheckDailyBonuns : MonoBehaviour
 
 
 
-		int ite=PlayerPrefs.GetInt("CurrentGiftCollected",0);
+		int giftIndex=PlayerPrefs.GetInt("CurrentGiftCollected",0);
 
 
 
-		PlayerPrefs.SetInt("CurrentGiftCollected",ite+1);
+		PlayerPrefs.SetInt("CurrentGiftCollected",giftIndex+1);
 
 
 
@@ -144,7 +144,7 @@ public class CheckDailyBonuns : MonoBehaviour
 		print("current after addition is : "+totalcoins);
 
 		// There are seven gifts: the claim made at index 6 resets the index to 0.
-		if(ite>=6)
+		if(giftIndex>=6)
 
 		{
 

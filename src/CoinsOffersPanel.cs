@@ -39,7 +39,7 @@ public class CoinsOffersPanel : MonoBehaviour {
 	void OnEnable(){
 
 		// Only the color shows ad readiness, and only as of enabling; the button stays clickable.
-		if (isAddAvailable ()) {
+		if (isAdAvailable ()) {
 			videoBtn.color = Color.white;
 		} else {
 			videoBtn.color	 = Color.grey;
@@ -233,7 +233,7 @@ public class CoinsOffersPanel : MonoBehaviour {
 		IntegrationManager.Instance.ShowVideoAds("Tapjoy");
 	}
 
-	private bool isAddAvailable(){
+	private bool isAdAvailable(){
 		if (Advertisement.IsReady ("rewardedVideoZone")) {
 			return true;
 		} else {
@@ -243,10 +243,10 @@ public class CoinsOffersPanel : MonoBehaviour {
 
 
 	public void WatchVideoo(){
-		if (!isAddAvailable ()) {
+		if (!isAdAvailable ()) {
 			return;
 		}
-		waatchVideo();
+		watchVideo();
 	}
 
 	public void videoClickandComplete(){
@@ -287,7 +287,7 @@ public class CoinsOffersPanel : MonoBehaviour {
 			break;
 		}
 	}
-	private void waatchVideo(){
+	private void watchVideo(){
 		ShowRewardedAd ();
 
 	}

@@ -29,13 +29,13 @@ public class DamageEffectManager : MonoBehaviour {
 			if(Other.gameObject.GetComponent<Enemy_Behaviour>())				
 			{
 
-				Other.gameObject.GetComponent<Enemy_Behaviour>().Enemy_Heatlh( damageValue );
-				GameObject g = Instantiate(Effect, contact.point, Quaternion.identity);
+				Other.gameObject.GetComponent<Enemy_Behaviour>().Enemy_Health( damageValue );
+				GameObject hitEffect = Instantiate(Effect, contact.point, Quaternion.identity);
 				// The integer Random.Range excludes its maximum, so any clip index from zero to
 				// Length minus one can be chosen.
 				aSource.PlayOneShot( HitSounds[Random.Range(0,HitSounds.Length)]  );
 				// The spawned hit effect is removed after two seconds.
-				Destroy(g, 2 );
+				Destroy(hitEffect, 2 );
 			}
 		}
 }

@@ -112,7 +112,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
     public void Alert()
     {
-        Diactive_AllAnimationBools();
+        Deactivate_AllAnimationBools();
         switch(EnemyType)
         {
             case State.Unarmed:
@@ -163,14 +163,14 @@ public class EnemyCommonBehaviour : MonoBehaviour
     public void Run_Behind_Player()
     {
         Enemy_Anim.speed = 1;
-        Diactive_AllAnimationBools();
+        Deactivate_AllAnimationBools();
         EnemyCurrentState_Var = 1;
     }
-    public void Diactive_AllAnimationBools()
+    public void Deactivate_AllAnimationBools()
     {
         Enemy_Anim.SetBool(Enemy_Attack, false);
     }
-    public void Enemy_Heatlh(float D)
+    public void Enemy_Health(float D)
     {
         if (isDead)
         {

@@ -124,11 +124,11 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                 {
                     EnemyNav.SetDestination(Player.transform.position);
 					gameObject.transform.LookAt (new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z));
-                    Vector3 targetPostition = new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z)- this.transform.position;
+                    Vector3 targetDirection = new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z)- this.transform.position;
 					// Zeroing the height keeps the turn horizontal, so the enemy never tilts
 					// toward a player standing higher or lower.
-					targetPostition.y = 0;
-					Quaternion rotation = Quaternion.LookRotation(targetPostition, Vector3.up);
+					targetDirection.y = 0;
+					Quaternion rotation = Quaternion.LookRotation(targetDirection, Vector3.up);
 					// The blend factor scales with frame time; at 60 fps it is about 0.33 of the
 					// remaining angle per frame.
 					transform.rotation = Quaternion.Slerp(transform.rotation, rotation,Time.deltaTime * 20f);
@@ -165,7 +165,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
     }
     void EnemyAttack()
     {
-        Diactive_AllAnimationBools();
+        Deactivate_AllAnimationBools();
         Enemy_CurrentState = Enemy_Behavior.Attacking;
         StartCoroutine(Attack());
     }
@@ -222,14 +222,14 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                 {
                     // Random.Range with int arguments excludes the upper bound, so a bullet deals
                     // 5 to 9 damage and any other "Finish" hit deals 5 to 7.
-                    Enemy_Heatlh(UnityEngine.Random.Range(5, 10));
+                    Enemy_Health(UnityEngine.Random.Range(5, 10));
                     GameObject Blt = Instantiate(BulletHit, contact.point, Quaternion.identity);
                     Destroy(Blt, 1);
                     Destroy(collision.gameObject);
                 }
                 else
                 {
-                    Enemy_Heatlh(UnityEngine.Random.Range(5, 8));
+                    Enemy_Health(UnityEngine.Random.Range(5, 8));
                 }
                 // Stop pending coroutines before Hit restarts the attack and before Return_Collision
                 // starts; otherwise the attack or the recovery would be cancelled.

@@ -228,8 +228,8 @@ public class Game_Controller : MonoBehaviour
         }
         else
         {
-            GameObject Cash = Instantiate(Drop_Objs[3], E.transform.position, Quaternion.identity);
-            Cash.transform.position += new Vector3(0, 1, 0);
+            GameObject Key = Instantiate(Drop_Objs[3], E.transform.position, Quaternion.identity);
+            Key.transform.position += new Vector3(0, 1, 0);
             ++EnemyKilled;
             Destroy(E, 2f);
             indicat.GetComponent<Indicator>().Enemies.Remove(E);

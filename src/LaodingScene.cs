@@ -9,7 +9,7 @@ public class LaodingScene : MonoBehaviour {
     public string LoadSceneName = "MainMenu";
     public bool isLoading=false,isAddShowing=false;
     public MyAds SelectAd;
-    AsyncOperation asop;
+    AsyncOperation loadOperation;
 
     public bool OnStart=false;
     /// <summary>
@@ -28,14 +28,14 @@ public class LaodingScene : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (isLoading && asop != null)
+        if (isLoading && loadOperation != null)
         {
             // AsyncOperation.progress holds at 0.9 until the scene activates, so the bar may not
             // look full.
-            LoadingBar.fillAmount = asop.progress;
+            LoadingBar.fillAmount = loadOperation.progress;
             // This fires once past half progress. Clearing isAddShowing stops the ad from
             // repeating every frame.
-            if (asop.progress>=0.5f && isAddShowing)
+            if (loadOperation.progress>=0.5f && isAddShowing)
             {
                 if (SelectAd == MyAds.HeyzapVideoAds)
                 {
@@ -61,7 +61,7 @@ public class LaodingScene : MonoBehaviour {
         LoadSceneName = SceneName;
         isAddShowing = canAdShow;
         // The load always starts. isPlay only decides whether Update tracks its progress.
-        asop = SceneManager.LoadSceneAsync(LoadSceneName);
+        loadOperation = SceneManager.LoadSceneAsync(LoadSceneName);
         isLoading = isPlay;
         // The banner is hidden only for Gameplay and shown for any other scene.
         if (LoadSceneName == "Gameplay") IntegrationManager.Instance.HideBanner();
