@@ -29,7 +29,7 @@ static class Host
     }
 }
 
-/// <summary>Jobs 1-14: the Gameplay scene of the example, level 1 of mission 1 unless a test says otherwise.</summary>
+/// <summary>The Gameplay scene of the example, level 1 of mission 1 unless a test says otherwise.</summary>
 public class GameplayTests
 {
     readonly GameplayScene scene;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 15-17: the MainMenu scene of the example.</summary>
+/// <summary>The MainMenu scene of the example.</summary>
 public class MenuTests
 {
     MainMenuScene menu;
