@@ -123,8 +123,9 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                 if (Enemy_CurrentState == Enemy_Behavior.Alert || Enemy_CurrentState == Enemy_Behavior.Running || Enemy_CurrentState == Enemy_Behavior.Back || Enemy_CurrentState == Enemy_Behavior.Attacking)
                 {
                     EnemyNav.SetDestination(Player.transform.position);
-					gameObject.transform.LookAt (new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z));
-                    Vector3 targetDirection = new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z)- this.transform.position;
+                    Vector3 flatTarget = new Vector3(Player.transform.position.x, this.transform.position.y, Player.transform.position.z);
+					gameObject.transform.LookAt (flatTarget);
+                    Vector3 targetDirection = flatTarget - this.transform.position;
 					// Zeroing the height keeps the turn horizontal, so the enemy never tilts
 					// toward a player standing higher or lower.
 					targetDirection.y = 0;
